@@ -6,229 +6,220 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+public enum Space { World, Self }
+
+// Not Unity's: the player loop, for the code that plays the engine's part.
+public static class Engine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	internal static readonly List<MonoBehaviour> behaviours = new();
+	internal static readonly List<Coroutine> routines = new();
 
-    public enum Space { World, Self }
+	// A new scene: the objects of the last one no longer run.
+	public static void Clear()
+	{
+		behaviours.Clear();
+		routines.Clear();
+	}
 
-    /// <summary>
-    /// Not Unity's: the player loop, for the code that plays the engine's part.
-    /// </summary>
-    public static class Engine
-    {
-        internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        internal static readonly List<Coroutine> routines = new List<Coroutine>();
+	public static void RunFrame(float seconds)
+	{
+		Time.deltaTime = seconds * Time.timeScale;
+		Time.time += Time.deltaTime;
+		foreach (var behaviour in behaviours.ToList().Where(b => b.gameObject.activeInHierarchy))
+		{
+			if (!behaviour._started)
+			{
+				behaviour._started = true;
+				behaviour.Call("Start", null);
+			}
+			behaviour.Call("Update", null);
+		}
+		// Routines that a resumed one starts wait for the next frame.
+		foreach (var routine in routines.ToList())
+		{
+			if (routines.Contains(routine) && Time.time >= routine.resumeAt)
+			{
+				routine.Step();
+			}
+		}
+	}
+}
 
-        // A new scene: the objects of the last one no longer run.
-        public static void Clear()
-        {
-            behaviours.Clear();
-            routines.Clear();
-        }
+public sealed class Coroutine
+{
+	internal MonoBehaviour owner;
+	internal IEnumerator routine;
+	internal float resumeAt;
 
-        public static void RunFrame(float seconds)
-        {
-            Time.deltaTime = seconds * Time.timeScale;
-            Time.time += Time.deltaTime;
-            foreach (var behaviour in behaviours.ToList().Where(b => b.gameObject.activeInHierarchy))
-            {
-                if (!behaviour._started)
-                {
-                    behaviour._started = true;
-                    behaviour.Call("Start", null);
-                }
-                behaviour.Call("Update", null);
-            }
-            // Routines that a resumed one starts wait for the next frame.
-            foreach (var routine in routines.ToList())
-            {
-                if (routines.Contains(routine) && Time.time >= routine.resumeAt)
-                {
-                    routine.Step();
-                }
-            }
-        }
-    }
+	internal void Step()
+	{
+		if (!routine.MoveNext())
+		{
+			Engine.routines.Remove(this);
+			return;
+		}
+		// WaitForEndOfFrame, and anything else, resumes at the next turn of the routines.
+		resumeAt = Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : 0);
+	}
+}
 
-    public sealed class Coroutine
-    {
-        internal MonoBehaviour owner;
-        internal IEnumerator routine;
-        internal float resumeAt;
+public class GameObject
+{
+	public string name;
+	public readonly Transform transform;
+	internal readonly List<Component> components = new();
 
-        internal void Step()
-        {
-            if (!routine.MoveNext())
-            {
-                Engine.routines.Remove(this);
-                return;
-            }
-            // WaitForEndOfFrame, and anything else, resumes at the next turn of the routines.
-            resumeAt = Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : 0);
-        }
-    }
+	public bool activeSelf { get; private set; } = true;
 
-    public class GameObject
-    {
-        public string name;
-        public readonly Transform transform;
-        internal readonly List<Component> components = new List<Component>();
+	public bool activeInHierarchy =>
+		activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public bool activeSelf { get; private set; } = true;
+	public GameObject(string name, params Type[] components)
+	{
+		this.name = name;
+		transform = (Transform)AddComponent(components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
+		foreach (var type in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
+		{
+			AddComponent(type);
+		}
+	}
 
-        public bool activeInHierarchy =>
-            activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+	public Component AddComponent(Type type)
+	{
+		var component = (Component)Activator.CreateInstance(type);
+		component.gameObject = this;
+		components.Add(component);
+		if (component is MonoBehaviour behaviour)
+		{
+			Engine.behaviours.Add(behaviour);
+			if (activeInHierarchy)
+			{
+				behaviour.Awaken();
+			}
+		}
+		return component;
+	}
 
-        public GameObject(string name, params Type[] components)
-        {
-            this.name = name;
-            transform = (Transform)AddComponent(components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
-            foreach (var type in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
-            {
-                AddComponent(type);
-            }
-        }
+	public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
-        {
-            var component = (Component)Activator.CreateInstance(type);
-            component.gameObject = this;
-            components.Add(component);
-            if (component is MonoBehaviour behaviour)
-            {
-                Engine.behaviours.Add(behaviour);
-                if (activeInHierarchy)
-                {
-                    behaviour.Awaken();
-                }
-            }
-            return component;
-        }
+	public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+	public void SetActive(bool value)
+	{
+		activeSelf = value;
+		// Behaviours added while inactive wake now.
+		foreach (var behaviour in Active<MonoBehaviour>(transform.Below()).ToList())
+		{
+			behaviour.Awaken();
+		}
+	}
 
-        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+	internal static IEnumerable<T> Active<T>(IEnumerable<GameObject> objects) =>
+		objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>());
+}
 
-        public void SetActive(bool value)
-        {
-            activeSelf = value;
-            // Behaviours added while inactive wake now.
-            foreach (var behaviour in Active<MonoBehaviour>(transform.Below()).ToList())
-            {
-                behaviour.Awaken();
-            }
-        }
+public class Component
+{
+	public GameObject gameObject { get; internal set; }
 
-        internal static IEnumerable<T> Active<T>(IEnumerable<GameObject> objects) =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>());
-    }
+	public Transform transform => gameObject.transform;
 
-    public class Component
-    {
-        public GameObject gameObject { get; internal set; }
+	public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-        public Transform transform => gameObject.transform;
+	public T GetComponentInChildren<T>() => GameObject.Active<T>(transform.Below()).FirstOrDefault();
 
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
+	public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
+		Send(new[] { gameObject }, methodName, value, options);
 
-        public T GetComponentInChildren<T>() => GameObject.Active<T>(transform.Below()).FirstOrDefault();
+	public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            Send(new[] { gameObject }, methodName, value, options);
+	public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
+		Send(transform.Below(), methodName, parameter, options);
 
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+	public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
+		Send(transform.Above(), methodName, value, options);
 
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            Send(transform.Below(), methodName, parameter, options);
+	private static void Send(IEnumerable<GameObject> objects, string methodName, object value, SendMessageOptions options)
+	{
+		// Count, not Any: every receiver gets the message.
+		if (GameObject.Active<MonoBehaviour>(objects).ToList().Count(r => r.Call(methodName, value)) == 0
+			&& options == SendMessageOptions.RequireReceiver)
+		{
+			Console.Error.WriteLine($"SendMessage {methodName} has no receiver!");
+		}
+	}
+}
 
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            Send(transform.Above(), methodName, value, options);
+public class Transform : Component, IEnumerable
+{
+	private readonly List<Transform> _children = new();
+	public Vector3 localPosition;
+	public Vector3 localScale = new Vector3(1, 1, 1);
 
-        private static void Send(IEnumerable<GameObject> objects, string methodName, object value, SendMessageOptions options)
-        {
-            var receivers = GameObject.Active<MonoBehaviour>(objects).ToList();
-            // Count, not Any: every receiver gets the message.
-            if (receivers.Count(r => r.Call(methodName, value)) == 0 && options == SendMessageOptions.RequireReceiver)
-            {
-                Console.Error.WriteLine($"SendMessage {methodName} has no receiver!");
-            }
-        }
-    }
+	public Transform parent { get; private set; }
 
-    public class Transform : Component, IEnumerable
-    {
-        private readonly List<Transform> _children = new List<Transform>();
-        public Vector3 localPosition;
-        public Vector3 localScale = new Vector3(1, 1, 1);
+	public Vector3 position
+	{
+		get => parent == null ? localPosition : parent.position + localPosition;
+		set => localPosition = parent == null ? value : value - parent.position;
+	}
 
-        public Transform parent { get; private set; }
+	public void SetParent(Transform parent)
+	{
+		var world = position;
+		this.parent?._children.Remove(this);
+		this.parent = parent;
+		parent?._children.Add(this);
+		position = world;
+	}
 
-        public Vector3 position
-        {
-            get => parent == null ? localPosition : parent.position + localPosition;
-            set => localPosition = parent == null ? value : value - parent.position;
-        }
+	// Nothing rotates here, so both spaces move the same way.
+	public void Translate(float x, float y, float z, Space relativeTo) => localPosition += new Vector3(x, y, z);
 
-        public void SetParent(Transform parent)
-        {
-            var world = position;
-            this.parent?._children.Remove(this);
-            this.parent = parent;
-            parent?._children.Add(this);
-            position = world;
-        }
+	public IEnumerator GetEnumerator() => _children.GetEnumerator();
 
-        // Nothing rotates here, so both spaces move the same way.
-        public void Translate(float x, float y, float z, Space relativeTo) => localPosition += new Vector3(x, y, z);
+	internal IEnumerable<GameObject> Below() => _children.SelectMany(c => c.Below()).Prepend(gameObject);
 
-        public IEnumerator GetEnumerator() => _children.GetEnumerator();
+	internal IEnumerable<GameObject> Above() => parent == null ? new[] { gameObject } : parent.Above().Prepend(gameObject);
+}
 
-        internal IEnumerable<GameObject> Below() => _children.SelectMany(c => c.Below()).Prepend(gameObject);
+public class RectTransform : Transform { }
 
-        internal IEnumerable<GameObject> Above()
-        {
-            for (var t = this; t != null; t = t.parent)
-            {
-                yield return t.gameObject;
-            }
-        }
-    }
+public class MonoBehaviour : Component
+{
+	private const BindingFlags Methods = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+	internal bool _awoken, _started;
 
-    public class RectTransform : Transform { }
+	internal void Awaken()
+	{
+		if (!_awoken)
+		{
+			_awoken = true;
+			Call("Awake", null);
+		}
+	}
 
-    public class MonoBehaviour : Component
-    {
-        private const BindingFlags Methods = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        internal bool _awoken, _started;
+	internal bool Call(string methodName, object value)
+	{
+		var method = GetType().GetMethod(methodName, Methods);
+		method?.Invoke(this, method.GetParameters().Length == 1 ? new[] { value } : null);
+		return method != null;
+	}
 
-        internal void Awaken()
-        {
-            if (!_awoken)
-            {
-                _awoken = true;
-                Call("Awake", null);
-            }
-        }
+	public Coroutine StartCoroutine(IEnumerator routine)
+	{
+		var coroutine = new Coroutine { owner = this, routine = routine };
+		Engine.routines.Add(coroutine);
+		coroutine.Step();
+		return coroutine;
+	}
 
-        internal bool Call(string methodName, object value)
-        {
-            var method = GetType().GetMethod(methodName, Methods);
-            method?.Invoke(this, method.GetParameters().Length == 1 ? new[] { value } : null);
-            return method != null;
-        }
+	public Coroutine StartCoroutine(string methodName) =>
+		StartCoroutine((IEnumerator)GetType().GetMethod(methodName, Methods).Invoke(this, null));
 
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            var coroutine = new Coroutine { owner = this, routine = routine };
-            Engine.routines.Add(coroutine);
-            coroutine.Step();
-            return coroutine;
-        }
-
-        public Coroutine StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)GetType().GetMethod(methodName, Methods).Invoke(this, null));
-
-        public void StopAllCoroutines() => Engine.routines.RemoveAll(c => c.owner == this);
-    }
+	public void StopAllCoroutines() => Engine.routines.RemoveAll(c => c.owner == this);
 }

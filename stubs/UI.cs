@@ -1,14 +1,13 @@
 // Stand-in for Unity's UI (UnityEngine.UI): nothing is drawn; a Text keeps what it was asked to show.
-namespace UnityEngine.UI
+namespace UnityEngine.UI;
+
+public class Text : Component
 {
-    public class Text : Component
-    {
-        public string text;
-        public float alpha = 1;
+	public string text;
+	public float alpha = 1;
 
-        public RectTransform rectTransform => (RectTransform)transform;
+	public RectTransform rectTransform => (RectTransform)transform;
 
-        // Nothing fades: the alpha asked for is kept at once.
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => this.alpha = alpha;
-    }
+	// Nothing fades: the alpha asked for is kept at once.
+	public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => this.alpha = alpha;
 }

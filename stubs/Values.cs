@@ -3,149 +3,133 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class SerializeField : Attribute { }
+
+public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+
+public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+
+public struct Vector2
 {
-    public class SerializeField : Attribute { }
+	public float x, y;
 
-    public class HeaderAttribute : Attribute
-    {
-        public HeaderAttribute(string header) { }
-    }
+	public Vector2(float x, float y) => (this.x, this.y) = (x, y);
+}
 
-    public class ContextMenu : Attribute
-    {
-        public ContextMenu(string itemName) { }
-    }
+public struct Vector3
+{
+	public float x, y, z;
 
-    public struct Vector2
-    {
-        public float x, y;
+	public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
-    }
+	public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
-    public struct Vector3
-    {
-        public float x, y, z;
+	public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
+	public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+	{
+		var way = target - current;
+		var distance = (float)Math.Sqrt(way.x * way.x + way.y * way.y + way.z * way.z);
+		if (distance == 0 || distance <= maxDistanceDelta)
+		{
+			return target;
+		}
+		var part = maxDistanceDelta / distance;
+		return current + new Vector3(way.x * part, way.y * part, way.z * part);
+	}
+}
 
-        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+public struct Color
+{
+	public float r, g, b, a;
 
-        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+	public static Color white => new Color { r = 1, g = 1, b = 1, a = 1 };
+}
 
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            var way = target - current;
-            var distance = (float)Math.Sqrt(way.x * way.x + way.y * way.y + way.z * way.z);
-            if (distance == 0 || distance <= maxDistanceDelta)
-            {
-                return target;
-            }
-            var part = maxDistanceDelta / distance;
-            return current + new Vector3(way.x * part, way.y * part, way.z * part);
-        }
-    }
+public struct Bounds
+{
+	public Vector3 size;
+}
 
-    public struct Color
-    {
-        public float r, g, b, a;
+public static class Time
+{
+	public static float deltaTime, time, timeScale = 1;
+}
 
-        public static Color white => new Color { r = 1, g = 1, b = 1, a = 1 };
-    }
+public static class Random
+{
+	private static readonly System.Random _random = new System.Random();
 
-    public struct Bounds
-    {
-        public Vector3 size;
-    }
+	public static int Range(int min, int max) => _random.Next(min, max);
+}
 
-    public static class Time
-    {
-        public static float deltaTime, time, timeScale = 1;
-    }
+public static class Screen
+{
+	public static int width = 1920, height = 1080;
+}
 
-    public static class Random
-    {
-        private static readonly System.Random _random = new System.Random();
+public static class Application
+{
+	// There are no scenes: a load records the scene asked for, by name or index.
+	public static string levelAsked;
+	public static int loadedLevel;
 
-        public static int Range(int min, int max) => _random.Next(min, max);
-    }
+	public static void LoadLevel(string name) => levelAsked = name;
 
-    public static class Screen
-    {
-        public static int width = 1920, height = 1080;
-    }
+	public static void LoadLevel(int index) => levelAsked = index.ToString();
+}
 
-    public static class Application
-    {
-        // There are no scenes: a load records the scene asked for, by name or index.
-        public static string levelAsked;
-        public static int loadedLevel;
+public class WaitForSeconds
+{
+	internal readonly float seconds;
 
-        public static void LoadLevel(string name) => levelAsked = name;
+	public WaitForSeconds(float seconds) => this.seconds = seconds;
+}
 
-        public static void LoadLevel(int index) => levelAsked = index.ToString();
-    }
+public class WaitForEndOfFrame { }
 
-    public class WaitForSeconds
-    {
-        internal readonly float seconds;
+public class Camera : Component
+{
+	public static Camera main;
+	public float orthographicSize = 5;
 
-        public WaitForSeconds(float seconds) => this.seconds = seconds;
-    }
+	public Camera() => main = this;
+}
 
-    public class WaitForEndOfFrame { }
+public class Animator : Component
+{
+	public float speed = 1;
+	// Set triggers wait here until the engine's part plays them.
+	public readonly HashSet<int> triggers = new HashSet<int>();
 
-    public class Camera : Component
-    {
-        public static Camera main;
-        public float orthographicSize = 5;
+	public static int StringToHash(string name) => name.GetHashCode();
 
-        public Camera() => main = this;
-    }
+	public void SetTrigger(int id) => triggers.Add(id);
+}
 
-    public class Animator : Component
-    {
-        public float speed = 1;
-        // Set triggers wait here until the engine's part plays them.
-        public readonly HashSet<int> triggers = new HashSet<int>();
+public class AudioClip { }
 
-        public static int StringToHash(string name) => name.GetHashCode();
+public class AudioSource : Component
+{
+	public AudioClip played;
 
-        public void SetTrigger(int id) => triggers.Add(id);
-    }
+	public void PlayOneShot(AudioClip clip) => played = clip;
+}
 
-    public class AudioClip { }
+public class Sprite
+{
+	public Bounds bounds;
+}
 
-    public class AudioSource : Component
-    {
-        public AudioClip played;
+public class SpriteRenderer : Component
+{
+	public Sprite sprite;
+}
 
-        public void PlayOneShot(AudioClip clip) => played = clip;
-    }
-
-    public class Sprite
-    {
-        public Bounds bounds;
-    }
-
-    public class SpriteRenderer : Component
-    {
-        public Sprite sprite;
-    }
-
-    public class MeshRenderer : Component
-    {
-        public string sortingLayerName;
-        public int sortingOrder;
-    }
+public class MeshRenderer : Component
+{
+	public string sortingLayerName;
+	public int sortingOrder;
 }
