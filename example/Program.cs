@@ -10,7 +10,6 @@ public class Game
 {
 	private const float Frame = 1f / 60;
 	private static readonly int _slapHash = Animator.StringToHash("Slap");
-	private const string Commands = "commands: start | click N | wait S | speed X | times X | pause | resume | next | restart | menu";
 
 	public LevelControl level;
 	public ChangeScene scene;
@@ -100,23 +99,23 @@ public class Game
 
 	public string State()
 	{
-		var p = arm.transform.position;
 		return $"level {level.level} | good {level.labelScoreGood.text} | bad {level.labelScoreBad.text} | speed {F(level.speed)}"
 			+ $" | banner {On(level.labelLevel.gameObject)} | next-level {On(level.panelNextLevel)} | game-over {On(level.panelGameOver)}"
-			+ $" | background x {F(background.transform.localPosition.x)} | arm ({F(p.x)}, {F(p.y)}, {F(p.z)})"
+			+ $" | background x {F(background.transform.localPosition.x)} | arm {V(arm.transform.position)}"
 			+ $" | ads {Advertisement.shown} | scene asked {Application.levelAsked ?? "-"}";
 	}
 
 	private static string F(float value) => value.ToString("0.##", CultureInfo.InvariantCulture);
+
+	private static string V(Vector3 v) => $"({F(v.x)}, {F(v.y)}, {F(v.z)})";
 
 	private static string On(GameObject shown) => shown.activeSelf ? "on" : "off";
 
 	public static void Main()
 	{
 		var game = Build();
-		var scale = game.backdrop.transform.localScale;
 		var renderer = game.background.GetComponent<MeshRenderer>();
-		Console.WriteLine($"backdrop scale ({F(scale.x)}, {F(scale.y)}, {F(scale.z)}) | background sorting {renderer.sortingLayerName} {renderer.sortingOrder}");
+		Console.WriteLine($"backdrop scale {V(game.backdrop.transform.localScale)} | background sorting {renderer.sortingLayerName} {renderer.sortingOrder}");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -136,7 +135,7 @@ public class Game
 				case "next": game.level.BroadcastLevelChange(); break;
 				case "restart": game.scene.RestartCurrentScene(); break;
 				case "menu": game.scene.ChangeCurrentScene(); break;
-				default: Console.WriteLine(Commands); continue;
+				default: Console.WriteLine("commands: start, click N, wait S, speed X, times X, pause, resume, next, restart, menu"); continue;
 			}
 			Console.WriteLine(game.State());
 		}

@@ -18,7 +18,6 @@ public static class Engine
 	internal static readonly List<MonoBehaviour> behaviours = new();
 	internal static readonly List<Coroutine> routines = new();
 
-	// A new scene: the objects of the last one no longer run.
 	public static void Clear()
 	{
 		behaviours.Clear();
@@ -38,7 +37,6 @@ public static class Engine
 			}
 			behaviour.Call("Update", null);
 		}
-		// Routines that a resumed one starts wait for the next frame.
 		foreach (var routine in routines.ToList())
 		{
 			if (routines.Contains(routine) && Time.time >= routine.resumeAt)
@@ -62,7 +60,7 @@ public sealed class Coroutine
 			Engine.routines.Remove(this);
 			return;
 		}
-		// WaitForEndOfFrame, and anything else, resumes at the next turn of the routines.
+		// WaitForEndOfFrame, and anything else, resumes at the next turn.
 		resumeAt = Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : 0);
 	}
 }
@@ -111,7 +109,6 @@ public class GameObject
 	public void SetActive(bool value)
 	{
 		activeSelf = value;
-		// Behaviours added while inactive wake now.
 		foreach (var behaviour in Active<MonoBehaviour>(transform.Below()).ToList())
 		{
 			behaviour.Awaken();

@@ -8,6 +8,5 @@ public class Text : Component
 
 	public RectTransform rectTransform => (RectTransform)transform;
 
-	// Nothing fades: the alpha asked for is kept at once.
 	public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => this.alpha = alpha;
 }

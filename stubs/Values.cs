@@ -101,7 +101,7 @@ public class Camera : Component
 public class Animator : Component
 {
 	public float speed = 1;
-	// Set triggers wait here until the engine's part plays them.
+	// Kept until the engine's part plays them.
 	public readonly HashSet<int> triggers = new HashSet<int>();
 
 	public static int StringToHash(string name) => name.GetHashCode();
