@@ -62,7 +62,9 @@ public class LevelControl : MonoBehaviour
 	//score
 	public void ChangeScore(int val)
 	{
-		if (level < 1)
+		// Once a count has reached the limit the round is decided, so later hits neither count nor
+		// end it again.
+		if (level < 1 || scoreGood >= scoreLimit || scoreBad >= scoreLimit)
 		{
 			return;
 		}
@@ -91,7 +93,6 @@ public class LevelControl : MonoBehaviour
 
 	private void CheckForWin()
 	{
-		// Good is checked first, so when both counts reach the limit on one hit the level is won.
 		if (scoreGood >= scoreLimit)
 		{
 			StartCoroutine(DelayedWin());

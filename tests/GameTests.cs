@@ -66,6 +66,9 @@ public class GameTests
 		Assert.False(game.level.panelGameOver.activeSelf);
 		game.Click(2);
 		Assert.True(game.level.panelGameOver.activeSelf);
+		game.level.panelGameOver.SetActive(false);
+		game.Click(2);
+		Assert.False(game.level.panelGameOver.activeSelf);
 
 		game = Started();
 		var ads = Advertisement.shown;
@@ -77,6 +80,10 @@ public class GameTests
 		Assert.False(game.level.panelNextLevel.activeSelf);
 		game.Wait(.2f);
 		Assert.True(game.level.panelNextLevel.activeSelf);
+		game.level.panelNextLevel.SetActive(false);
+		game.Click(0);
+		game.Wait(.6f);
+		Assert.False(game.level.panelNextLevel.activeSelf);
 		game.level.BroadcastLevelChange();
 		Assert.Equal(2, game.level.level);
 		Assert.Equal("0/19", game.level.labelScoreGood.text);
