@@ -40,22 +40,22 @@ public class SpriteStretch : MonoBehaviour {
         float width = height / Screen.height * Screen.width;
      
         //finds the scale of sprite compared to the screen, adds offset
-        float xScale1 = width / sprite.sprite.bounds.size.x;// calcualtes the stretch that has to be done horizontally to fit the sprite to the screen
-        xScale1 += offset.x;
-        float yScale1 = height / sprite.sprite.bounds.size.y;// does the same but vertically
-        yScale1 += offset.y;
+        float xScale = width / sprite.sprite.bounds.size.x;// calcualtes the stretch that has to be done horizontally to fit the sprite to the screen
+        xScale += offset.x;
+        float yScale = height / sprite.sprite.bounds.size.y;// does the same but vertically
+        yScale += offset.y;
      
         //changes scale to fit screen
         switch (stretchDirection)
         {
             case Stretch.Horizontal:
-                _thisTransform.localScale = new Vector3(xScale1, _thisTransform.localScale.y, _thisTransform.localScale.z);
+                _thisTransform.localScale = new Vector3(xScale, _thisTransform.localScale.y, _thisTransform.localScale.z);
                 break;
             case Stretch.Vertical:
-                _thisTransform.localScale = new Vector3(_thisTransform.localScale.x, yScale1, _thisTransform.localScale.z);
+                _thisTransform.localScale = new Vector3(_thisTransform.localScale.x, yScale, _thisTransform.localScale.z);
                 break;
             case Stretch.Both:
-                _thisTransform.localScale = new Vector3(xScale1, yScale1, _thisTransform.localScale.z);
+                _thisTransform.localScale = new Vector3(xScale, yScale, _thisTransform.localScale.z);
                 break;
         }
     }
