@@ -15,7 +15,7 @@ public class GameTests
 	private static void AssertSpeed(Game game, float speed)
 	{
 		Assert.Equal(speed, game.level.speed);
-		Assert.Equal(speed / 150, game.arm.GetComponent<Animator>().speed, 4);
+		Assert.Equal(speed / LevelControl.BASE_SPEED, game.arm.GetComponent<Animator>().speed, 4);
 		var x = game.background.transform.localPosition.x;
 		game.Wait(.25f);
 		Assert.Equal(x - speed / 4, game.background.transform.localPosition.x, 1);
